@@ -15,6 +15,7 @@ public abstract class Play : IDisposable
 	protected Play()
 	{
 		MenuScenes.Register();
+		Engine.Frame(0);
 		PlayerPrefs.DeleteAll();
 		Time.timeScale = 1;
 		Application.quitRequested = false;

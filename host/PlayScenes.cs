@@ -16,6 +16,8 @@ public static class PlayScenes
 		MenuActions ma = MenuScenes.Basics(out canvas, "GameController");
 		prefabs = MenuScenes.Prefabs();
 		GameObject manager = ma.gameObject;
+		// The project's layer collision matrix: shots and enemies pass over the floor tiles' triggers.
+		foreach (int layer in new[] { PlayerShotLayer, EnemyShotLayer, EnemyLayer }) Physics2D.IgnoreLayerCollision(layer, FloorLayer);
 		gm = manager.Add<GameManager>(g => g.gameMode = mode);
 		Camera.main.gameObject.Add<Animator>();
 		GameObject music = Obj("GameMusic");
@@ -314,6 +316,7 @@ public static class PlayScenes
 			Transform stealthSlots = Obj("StealthSlots", sp).transform;
 			for (int i = 0; i < 3; i++) Slot(i < 2 ? slots : stealthSlots, i == 1 ? -2.5f : 2.5f, i == 2 ? -3f : 3f);
 		}
+		foreach (float y in new[] { -5.5f, 5.5f }) Obj("Wall", t.transform, 0, y).Add<BoxCollider2D>(c => c.size = new Vector2(10, 1));
 		return t;
 	}
 

@@ -24,7 +24,8 @@ namespace UnityEngine
 		static List<KeyValuePair<Object, float>> destroys = new List<KeyValuePair<Object, float>>();
 		internal static bool building;
 		static float fixedTime;
-		static Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+		static Dictionary<Tuple<Type, string, int>, MethodInfo> methods = new Dictionary<Tuple<Type, string, int>, MethodInfo>();
+		internal static List<Behaviour> unstarted = new List<Behaviour>();
 
 		internal static IEnumerable<GameObject> AllObjects() { return roots.ToList().SelectMany(r => Tree(r, false)); }
 
@@ -63,19 +64,21 @@ namespace UnityEngine
 				}
 		}
 
+		static MethodInfo Method(Type t, string name, int args)
+		{
+			var key = Tuple.Create(t, name, args);
+			MethodInfo m;
+			if (methods.TryGetValue(key, out m)) return m;
+			for (Type s = t; s != null && m == null; s = s.BaseType)
+				m = s.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+					.FirstOrDefault(x => x.Name == name && x.GetParameters().Length == args);
+			return methods[key] = m;
+		}
+
 		/// <summary>Calls a method by name (private too) with no argument or one, as Unity's messages do.</summary>
 		internal static void Call(Component c, string name, object arg)
 		{
-			Type t = c.GetType();
-			string key = t.FullName + "." + name + (arg == null ? "" : "/1");
-			MethodInfo m;
-			if (!methods.TryGetValue(key, out m))
-			{
-				for (Type s = t; s != null && m == null; s = s.BaseType)
-					m = s.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-						.FirstOrDefault(x => x.Name == name && x.GetParameters().Length == (arg == null ? 0 : 1));
-				methods[key] = m;
-			}
+			MethodInfo m = Method(c.GetType(), name, arg == null ? 0 : 1);
 			if (m == null) return;
 			try
 			{
@@ -88,26 +91,14 @@ namespace UnityEngine
 			}
 		}
 
-		internal static bool Has(Behaviour b, string name)
-		{
-			string key = b.GetType().FullName + "." + name;
-			MethodInfo m;
-			if (!methods.TryGetValue(key, out m))
-			{
-				for (Type s = b.GetType(); s != null && m == null; s = s.BaseType)
-					m = s.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
-				methods[key] = m;
-			}
-			return m != null;
-		}
-
 		static void RunStarts()
 		{
 			List<Behaviour> due;
-			while ((due = behaviours.Where(b => !b.started && b.awoken && b.isActiveAndEnabled).ToList()).Count > 0)
+			while ((due = unstarted.Where(b => b.awoken && b.isActiveAndEnabled).ToList()).Count > 0)
 				foreach (Behaviour b in due)
 				{
 					b.started = true;
+					unstarted.Remove(b);
 					Call(b, "Start", null);
 				}
 		}
@@ -116,7 +107,7 @@ namespace UnityEngine
 		{
 			RunStarts();
 			foreach (Behaviour b in behaviours.ToList())
-				if (b.started && !b.destroyed && b.isActiveAndEnabled && Has(b, name)) Call(b, name, null);
+				if (b.started && !b.destroyed && b.isActiveAndEnabled && Method(b.GetType(), name, 0) != null) Call(b, name, null);
 		}
 
 		/// <summary>Runs one frame with the given real time step.</summary>
@@ -192,6 +183,7 @@ namespace UnityEngine
 			Behaviour b = c as Behaviour;
 			if (b == null) return;
 			behaviours.Remove(b);
+			unstarted.Remove(b);
 			invokes.RemoveAll(p => p.target == b);
 			coroutines.RemoveAll(co => co.owner == b);
 		}

@@ -72,7 +72,7 @@ namespace UnityEngine
 		{
 			c.go = this;
 			components.Add(c);
-			if (c is Behaviour) Engine.behaviours.Add((Behaviour)c);
+			if (c is Behaviour) { Engine.behaviours.Add((Behaviour)c); Engine.unstarted.Add((Behaviour)c); }
 		}
 
 		public Transform transform { get { return tr; } }
@@ -201,15 +201,34 @@ namespace UnityEngine
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
 
-		public Vector3 lossyScale { get { return parentT == null ? localScale : Vector3.Scale(parentT.lossyScale, localScale); } }
+		// World position, rotation and scale in one walk up the parents.
+		internal void World(out Vector3 p, out Quaternion r, out Vector3 s)
+		{
+			p = localPosition; r = localRotation; s = localScale;
+			if (parentT == null) return;
+			Vector3 pp, ps;
+			Quaternion pr;
+			parentT.World(out pp, out pr, out ps);
+			p = pr * Vector3.Scale(ps, p) + pp;
+			r = pr * r;
+			s = Vector3.Scale(ps, s);
+		}
+		public Vector3 lossyScale { get { Vector3 p, s; Quaternion r; World(out p, out r, out s); return s; } }
 		public Vector3 position
 		{
-			get { return parentT == null ? localPosition : parentT.rotation * Vector3.Scale(parentT.lossyScale, localPosition) + parentT.position; }
-			set { localPosition = parentT == null ? value : Unscale(Quaternion.Inverse(parentT.rotation) * (value - parentT.position), parentT.lossyScale); }
+			get { Vector3 p, s; Quaternion r; World(out p, out r, out s); return p; }
+			set
+			{
+				if (parentT == null) { localPosition = value; return; }
+				Vector3 pp, ps;
+				Quaternion pr;
+				parentT.World(out pp, out pr, out ps);
+				localPosition = Unscale(Quaternion.Inverse(pr) * (value - pp), ps);
+			}
 		}
 		public Quaternion rotation
 		{
-			get { return parentT == null ? localRotation : parentT.rotation * localRotation; }
+			get { Vector3 p, s; Quaternion r; World(out p, out r, out s); return r; }
 			set { localRotation = parentT == null ? value : Quaternion.Inverse(parentT.rotation) * value; }
 		}
 		static Vector3 Unscale(Vector3 v, Vector3 s) { return new Vector3(s.x == 0 ? 0 : v.x / s.x, s.y == 0 ? 0 : v.y / s.y, s.z == 0 ? 0 : v.z / s.z); }

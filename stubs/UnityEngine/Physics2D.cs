@@ -21,23 +21,41 @@ namespace UnityEngine
 		public bool isTrigger;
 		public Vector2 offset;
 		internal Rigidbody2D body { get { return GetComponentInParent<Rigidbody2D>(); } }
-		internal Vector2 center { get { return transform.position + transform.rotation * Vector3.Scale(transform.lossyScale, offset); } }
-		// Half extents along the object's axes; a circle has none.
-		internal virtual Vector2 half { get { return Vector2.zero; } }
-		internal virtual float round { get { return 0; } }
-		protected float ScaleOf(float v, bool y) { Vector3 s = transform.lossyScale; return v * Math.Abs(y ? s.y : s.x); }
+
+		// The collider in world space, measured once a physics step: a circle (round) or a box (half extents along ax, ay).
+		internal class Shape
+		{
+			public Collider2D c;
+			public Rigidbody2D body;
+			public Vector2 center, half, ax, ay;
+			public float round, reach;
+		}
+
+		internal Shape Measure()
+		{
+			Vector3 p, s;
+			Quaternion r;
+			transform.World(out p, out r, out s);
+			Shape m = new Shape { c = this, body = body, ax = r * Vector3.right, ay = r * Vector3.up };
+			m.center = p + r * Vector3.Scale(s, offset);
+			Size(new Vector2(Math.Abs(s.x), Math.Abs(s.y)), m);
+			m.reach = m.round + m.half.magnitude;
+			return m;
+		}
+
+		internal virtual void Size(Vector2 scale, Shape m) { }
 	}
 
 	public class CircleCollider2D : Collider2D
 	{
 		public float radius = 0.5f;
-		internal override float round { get { Vector3 s = transform.lossyScale; return radius * Math.Max(Math.Abs(s.x), Math.Abs(s.y)); } }
+		internal override void Size(Vector2 scale, Shape m) { m.round = radius * Math.Max(scale.x, scale.y); }
 	}
 
 	public class BoxCollider2D : Collider2D
 	{
 		public Vector2 size = new Vector2(1, 1);
-		internal override Vector2 half { get { return new Vector2(ScaleOf(size.x, false), ScaleOf(size.y, true)) / 2; } }
+		internal override void Size(Vector2 scale, Shape m) { m.half = new Vector2(size.x * scale.x, size.y * scale.y) / 2; }
 	}
 
 	public class CapsuleCollider2D : BoxCollider2D { }
@@ -64,7 +82,7 @@ namespace UnityEngine
 	public static class Physics2D
 	{
 		static HashSet<int> ignored = new HashSet<int>();
-		static Dictionary<Tuple<Collider2D, Collider2D>, bool> touching = new Dictionary<Tuple<Collider2D, Collider2D>, bool>();
+		static Dictionary<Tuple<Collider2D, Collider2D>, Collider2D.Shape[]> touching = new Dictionary<Tuple<Collider2D, Collider2D>, Collider2D.Shape[]>();
 
 		public static void IgnoreLayerCollision(int a, int b, bool ignore = true)
 		{
@@ -73,48 +91,44 @@ namespace UnityEngine
 		}
 		static bool Ignored(int a, int b) { return ignored.Contains(Math.Min(a, b) * 32 + Math.Max(a, b)); }
 
-		static List<Collider2D> Live()
+		static List<Collider2D.Shape> Live()
 		{
-			return Engine.behaviours.OfType<Collider2D>().Where(c => c.isActiveAndEnabled).ToList();
+			return Engine.behaviours.OfType<Collider2D>().Where(c => c.isActiveAndEnabled).Select(c => c.Measure()).ToList();
 		}
 
 		// Point of b nearest to p, in world space.
-		static Vector2 Nearest(Collider2D b, Vector2 p)
+		static Vector2 Nearest(Collider2D.Shape b, Vector2 p)
 		{
-			Vector2 c = b.center;
-			Vector2 d = p - c;
+			Vector2 d = p - b.center;
 			if (b.half == Vector2.zero)
 			{
 				float m = d.magnitude;
-				return m == 0 ? c : c + d / m * Math.Min(m, b.round);
+				return m == 0 ? b.center : b.center + d / m * Math.Min(m, b.round);
 			}
-			Quaternion r = b.transform.rotation;
-			Vector2 l = Quaternion.Inverse(r) * (Vector3)d;
-			l = new Vector2(Math.Max(-b.half.x, Math.Min(b.half.x, l.x)), Math.Max(-b.half.y, Math.Min(b.half.y, l.y)));
-			return c + (Vector2)(r * (Vector3)l);
+			float x = Math.Max(-b.half.x, Math.Min(b.half.x, Dot(d, b.ax)));
+			float y = Math.Max(-b.half.y, Math.Min(b.half.y, Dot(d, b.ay)));
+			return b.center + b.ax * x + b.ay * y;
 		}
 
-		static bool Overlap(Collider2D a, Collider2D b)
+		static bool Overlap(Collider2D.Shape a, Collider2D.Shape b)
 		{
+			if ((a.center - b.center).magnitude > a.reach + b.reach) return false;
 			if (a.half == Vector2.zero) return Touches(b, a.center, a.round);
 			if (b.half == Vector2.zero) return Touches(a, b.center, b.round);
 			return !Separated(a, b) && !Separated(b, a);
 		}
 
-		static bool Touches(Collider2D b, Vector2 p, float r) { return (Nearest(b, p) - p).magnitude <= r + 1e-4f; }
+		static bool Touches(Collider2D.Shape b, Vector2 p, float r) { return (Nearest(b, p) - p).magnitude <= r + 1e-4f; }
 
 		// Separating axis test of two boxes along a's axes.
-		static bool Separated(Collider2D a, Collider2D b)
+		static bool Separated(Collider2D.Shape a, Collider2D.Shape b)
 		{
-			Vector2[] axes = { a.transform.right, a.transform.up };
-			Vector2[] bAxes = { b.transform.right, b.transform.up };
 			Vector2 d = b.center - a.center;
 			for (int i = 0; i < 2; i++)
 			{
-				Vector2 n = axes[i];
-				float ra = i == 0 ? a.half.x : a.half.y;
-				float rb = Math.Abs(Dot(bAxes[0], n)) * b.half.x + Math.Abs(Dot(bAxes[1], n)) * b.half.y;
-				if (Math.Abs(Dot(d, n)) > ra + rb) return true;
+				Vector2 n = i == 0 ? a.ax : a.ay;
+				float rb = Math.Abs(Dot(b.ax, n)) * b.half.x + Math.Abs(Dot(b.ay, n)) * b.half.y;
+				if (Math.Abs(Dot(d, n)) > (i == 0 ? a.half.x : a.half.y) + rb) return true;
 			}
 			return false;
 		}
@@ -131,49 +145,48 @@ namespace UnityEngine
 				if ((rb.constraints & RigidbodyConstraints2D.FreezePositionY) != 0) next.y = p.y;
 				rb.transform.position = new Vector3(next.x, next.y, p.z);
 			}
-			List<Collider2D> live = Live();
-			var now = new Dictionary<Tuple<Collider2D, Collider2D>, bool>();
+			List<Collider2D.Shape> live = Live();
+			var now = new Dictionary<Tuple<Collider2D, Collider2D>, Collider2D.Shape[]>();
 			for (int i = 0; i < live.Count; i++)
 				for (int j = i + 1; j < live.Count; j++)
 				{
-					Collider2D a = live[i], b = live[j];
-					Rigidbody2D ra = a.body, rb = b.body;
-					if ((ra == null && rb == null) || ra == rb || Ignored(a.gameObject.layer, b.gameObject.layer)) continue;
-					if (Overlap(a, b)) now[Tuple.Create(a, b)] = a.isTrigger || b.isTrigger;
+					Collider2D.Shape a = live[i], b = live[j];
+					if ((a.body == null && b.body == null) || a.body == b.body || Ignored(a.c.gameObject.layer, b.c.gameObject.layer)) continue;
+					if (Overlap(a, b)) now[Tuple.Create(a.c, b.c)] = new[] { a, b };
 				}
 			foreach (var pair in now)
-				Send(pair.Key, pair.Value, touching.ContainsKey(pair.Key) ? "Stay2D" : "Enter2D");
+				Send(pair.Value, touching.ContainsKey(pair.Key) ? "Stay2D" : "Enter2D");
 			foreach (var pair in touching.Where(p => !now.ContainsKey(p.Key)).ToList())
-				Send(pair.Key, pair.Value, "Exit2D");
+				Send(pair.Value, "Exit2D");
 			touching = now;
 		}
 
-		static void Send(Tuple<Collider2D, Collider2D> pair, bool trigger, string phase)
+		static void Send(Collider2D.Shape[] pair, string phase)
 		{
-			Deliver(pair.Item1, pair.Item2, trigger, phase);
-			Deliver(pair.Item2, pair.Item1, trigger, phase);
+			bool trigger = pair[0].c.isTrigger || pair[1].c.isTrigger;
+			Deliver(pair[0], pair[1], trigger, phase);
+			Deliver(pair[1], pair[0], trigger, phase);
 		}
 
-		static void Deliver(Collider2D self, Collider2D other, bool trigger, string phase)
+		static void Deliver(Collider2D.Shape self, Collider2D.Shape other, bool trigger, string phase)
 		{
-			if (self.destroyed || other.destroyed) return;
-			object arg = trigger ? (object)other : new Collision2D { collider = other, contacts = new[] { new ContactPoint2D { point = Nearest(other, self.center) } } };
+			if (self.c.destroyed || other.c.destroyed) return;
+			object arg = trigger ? (object)other.c : new Collision2D { collider = other.c, contacts = new[] { new ContactPoint2D { point = Nearest(other, self.center) } } };
 			string name = (trigger ? "OnTrigger" : "OnCollision") + phase;
-			self.gameObject.SendMessage(name, arg);
-			Rigidbody2D rb = self.body;
-			if (rb != null && rb.gameObject != self.gameObject && !rb.destroyed) rb.gameObject.SendMessage(name, arg);
+			self.c.gameObject.SendMessage(name, arg);
+			if (self.body != null && self.body.gameObject != self.c.gameObject && !self.body.destroyed) self.body.gameObject.SendMessage(name, arg);
 		}
 
 		public static RaycastHit2D CircleCast(Vector2 origin, float radius, Vector2 direction, float distance, int layerMask)
 		{
-			List<Collider2D> targets = Live().Where(c => (layerMask & (1 << c.gameObject.layer)) != 0).ToList();
+			List<Collider2D.Shape> targets = Engine.behaviours.OfType<Collider2D>().Where(c => c.isActiveAndEnabled && (layerMask & (1 << c.gameObject.layer)) != 0).Select(c => c.Measure()).ToList();
 			direction = direction / direction.magnitude;
 			float step = Math.Max(radius / 2, 0.05f);
 			for (float d = 0; d <= distance + step / 2; d += step)
 			{
 				Vector2 at = origin + direction * Math.Min(d, distance);
-				Collider2D hit = targets.Where(c => Touches(c, at, radius)).OrderBy(c => (c.center - at).magnitude).FirstOrDefault();
-				if (hit != null) return new RaycastHit2D { collider = hit, point = Nearest(hit, at), distance = Math.Min(d, distance) };
+				Collider2D.Shape hit = targets.Where(c => Touches(c, at, radius)).OrderBy(c => (c.center - at).magnitude).FirstOrDefault();
+				if (hit != null) return new RaycastHit2D { collider = hit.c, point = Nearest(hit, at), distance = Math.Min(d, distance) };
 			}
 			return new RaycastHit2D();
 		}

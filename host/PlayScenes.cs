@@ -93,7 +93,7 @@ public static class PlayScenes
 		PlayerShot = laser;
 
 		Transform assault = Enemy("Assault", bullet, 100, 10, 2f, 1f, 10);
-		Transform suicide = Enemy("Suicide", null, 60, 40, 1.5f, 1f, 15);
+		Transform suicide = Enemy("Suicide", null, 60, 40, 1.5f, 1f, 15, 0f);
 		suicide.gameObject.Add<Animator>();
 		suicide.gameObject.Add<SuicideDrone>(s => { s.lm = 1 << PlayerLayer; s.detectedSound = Clip("detected"); });
 		Transform flamer = Flamer("Flamer");
@@ -103,7 +103,7 @@ public static class PlayScenes
 		hover.gameObject.Add<CapsuleCollider2D>(c => c.size = new Vector2(0.6f, 1.2f));
 		Transform stealth = Enemy("Stealth", bullet, 80, 10, 2f, 1f, 20);
 		stealth.gameObject.Add<StealthDrone>(s => s.EnemyVisible = Sprite("StealthVisible"));
-		Transform mine = Enemy("Mine", null, 40, 100, 0f, 1f, 5);
+		Transform mine = Enemy("Mine", null, 40, 100, 0f, 1f, 5, 0f);
 		mine.gameObject.Add<CircleCollider2D>(c => { c.isTrigger = true; c.radius = 2f; });
 		mine.gameObject.Add<AudioSource>(a => a.clip = Clip("beep"));
 		mine.gameObject.Add<MineDrone>();
@@ -156,7 +156,7 @@ public static class PlayScenes
 		return s.transform;
 	}
 
-	static Transform Enemy(string type, Transform shot, float health, float damage, float speed, float fireRate, int score)
+	static Transform Enemy(string type, Transform shot, float health, float damage, float speed, float fireRate, int score, float follow = 3f)
 	{
 		GameObject e = Obj(type, prefabs);
 		e.tag = "Enemy";
@@ -168,7 +168,7 @@ public static class PlayScenes
 		e.Add<EnemyStats>(s =>
 		{
 			s.type = type; s.health = health; s.damage = damage; s.speed = speed; s.fireRate = fireRate;
-			s.turnSpeed = 5f; s.followDistance = 3f; s.range = 8f; s.canMove = true; s.scoreValue = score;
+			s.turnSpeed = 5f; s.followDistance = follow; s.range = 8f; s.canMove = true; s.scoreValue = score;
 		});
 		e.Add<EnemyController>(c =>
 		{

@@ -78,4 +78,103 @@ public class GameJobs : Play
 		Assert.True(blocked.GetChild(blocked.childCount - 1).position.x > 100f);
 		Assert.True(tiles.childCount <= 7);
 	}
+
+	[Fact]
+	public void EnemiesSpotChaseFireAndDieForScoreAndADrop()
+	{
+		PlayerPrefs.SetInt("luck", 12);
+		StartGame();
+		Frames(0.1f);
+		EnemyController enemy = All<EnemyController>().OrderBy(e => e.transform.position.x).Last();
+		Assert.Equal("Assault", enemy.GetStats().type);
+		Player.position = new Vector3(enemy.transform.position.x - 5f, enemy.transform.position.y, 0);
+		Frames(3f);
+		Assert.False(enemy.GetComponent<EnemyMovement>().isPatrolling);
+		Assert.InRange(Vector2.Distance(enemy.transform.position, Player.position), 2.9f, 3.5f);
+		Assert.True(Find<Slider>("Canvas/MenuCanvas/HealthSlider").value < 1f);
+		Do("drag Canvas/AimJoystick 1 0");
+		Frames(3f);
+		Assert.True(enemy.isDead);
+		Assert.False(enemy.transform.Find("Part1").gameObject.activeSelf);
+		Assert.Equal(1, Gm.enemiesKilled);
+		Assert.Equal("10", Text("Canvas/MenuCanvas/ScoreText"));
+		Assert.Single(All<Powerup>());
+		Frames(20f, 0.5f);
+		Assert.True(enemy == null);
+	}
+
+	// An enemy of the level pools put at a patrol slot, as GameManager.EnemySpawner places them.
+	static EnemyController Spawn(string kind, float dx)
+	{
+		Transform prefab = Gm.enemies.Concat(Gm.hardEnemies).First(e => e.name == kind);
+		Transform slot = new GameObject("Slot").transform;
+		slot.position = Player.position + new Vector3(dx, 0, 0);
+		foreach (float x in new[] { -1.5f, 1.5f }) new GameObject("Point").transform.SetParent(slot, false);
+		slot.GetChild(0).localPosition = new Vector3(-1.5f, 0, 0);
+		slot.GetChild(1).localPosition = new Vector3(1.5f, 0, 0);
+		return Object.Instantiate(prefab, slot.position, Quaternion.identity, slot).GetComponent<EnemyController>();
+	}
+
+	static float Health { get { return Obj("Player").GetComponent<PlayerController>().health; } }
+
+	[Fact]
+	public void FlamerSuicideSecurityAndMineAttackInTheirOwnWays()
+	{
+		StartGame();
+		Frames(0.1f);
+		Flamer flamer = Spawn("Flamer", 2f).GetComponent<Flamer>();
+		Frames(0.5f);
+		Assert.True(flamer.part.isPlaying);
+		Assert.InRange(Health, 60f, 90f);
+		Object.Destroy(flamer.transform.parent.gameObject);
+		Frames(0.1f);
+		float before = Health;
+		EnemyController suicide = Spawn("Suicide", 2.5f);
+		Frames(1f);
+		Assert.True(suicide.isDead);
+		Assert.Equal(before - 40f, Health);
+		Assert.Equal(5f, suicide.GetStats().speed);
+		Spawn("Security", 5f);
+		Frames(1.5f);
+		Assert.False(Obj("Player").GetComponent<PlayerAttack>().canFire);
+		EnemyController mine = Spawn("Mine", -1.8f);
+		Frames(0.1f);
+		Assert.Equal(Color.red, mine.GetComponent<SpriteRenderer>().color);
+		Player.position = mine.transform.position;
+		Frames(0.1f);
+		Assert.True(mine.isDead);
+		Assert.True(Gm.IsGameOver());
+	}
+
+	[Fact]
+	public void StealthShowsUpCloseTurretsTurnForkliftsKeepPatrolling()
+	{
+		StartGame();
+		Frames(0.1f);
+		EnemyController stealth = Spawn("Stealth", 6f);
+		Frames(0.2f);
+		Assert.Equal("Stealth", stealth.GetComponent<SpriteRenderer>().sprite.name);
+		Player.position = stealth.transform.position - new Vector3(3f, 0, 0);
+		Frames(0.1f);
+		Assert.Equal("StealthVisible", stealth.GetComponent<SpriteRenderer>().sprite.name);
+
+		EnemyController forklift = Spawn("Falklift", -6f);
+		forklift.TakeDamage(10f);
+		Frames(0.5f);
+		Assert.True(forklift.GetComponent<EnemyMovement>().isPatrolling);
+
+		Gm.levelProgress = "prehard";
+		TileMaker tm = Camera.main.GetComponent<TileMaker>();
+		Transform tile = Obj("Tiles").transform.GetChild(0);
+		tm.MakeNewHorizontalTile(1, tile, 10f);
+		tm.MakeNewHorizontalTile(1, tile, 10f);
+		Frames(0.1f);
+		EnemyController[] turrets = All<EnemyController>().Where(e => e.GetStats().type == "Turrent").ToArray();
+		Assert.Equal(2, turrets.Length);
+		Vector3 at = turrets[0].transform.position;
+		Player.position = at + new Vector3(0, 5f, 0);
+		Frames(2f);
+		Assert.Equal(at, turrets[0].transform.position);
+		Assert.True(turrets[0].transform.right.y < -0.9f);
+	}
 }

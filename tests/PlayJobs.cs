@@ -145,4 +145,99 @@ public class PlayJobs : Play
 		Assert.Equal("Player", pc.name);
 		Assert.True(stats.canTakeDamage);
 	}
+
+	static void WithPerk(string perk)
+	{
+		PlayerPrefs.SetString("activePerk", perk);
+		PlayerPrefs.SetInt(perk, 1);
+		Quiet();
+	}
+
+	[Fact]
+	public void EndOfLifePerksFireOnce()
+	{
+		WithPerk("secondWind");
+		Pc.TakeDamage(150f);
+		Assert.Equal(100f, Pc.health);
+		Assert.False(PlayerPrefs.HasKey("activePerk"));
+		Pc.TakeDamage(150f);
+		Assert.True(Gm.IsGameOver());
+
+		WithPerk("zombieMode");
+		Pc.TakeDamage(150f);
+		Assert.Equal(Color.green, Obj("Player").GetComponent<SpriteRenderer>().color);
+		Pc.TakeDamage(150f);
+		Assert.False(Gm.IsGameOver());
+		Frames(15.5f, 0.5f);
+		Assert.True(Gm.IsGameOver());
+
+		WithPerk("selfDestruct");
+		Gm.SetAllowSpawns(true);
+		Tm.MakeNewHorizontalTile(1, Player, 10f);
+		Frames(0.1f);
+		Pc.TakeDamage(150f);
+		Assert.True(Object.FindObjectsOfType(typeof(EnemyController)).Cast<EnemyController>().All(e => e.isDead));
+		Assert.True(Gm.IsGameOver());
+	}
+
+	[Fact]
+	public void DoubleHealthDamageAndPointsPerks()
+	{
+		WithPerk("doubleHealth");
+		Assert.Equal(200f, Pc.health);
+		Assert.False(PlayerPrefs.HasKey("doubleHealth"));
+
+		WithPerk("doubleDamage");
+		Frames(0.5f);
+		Assert.All(Object.FindObjectsOfType(typeof(Projectile)), p => Assert.Equal(Color.red, ((Projectile)p).GetComponent<SpriteRenderer>().color));
+
+		WithPerk("doublePointsDay");
+		Gm.AddScore(10);
+		Assert.Equal(20, Gm.score);
+	}
+
+	[Fact]
+	public void SavedLooksDressThePlayerAndContactAccessoriesHit()
+	{
+		PlayerPrefs.SetInt("playerSkin", 2);
+		PlayerPrefs.SetInt("GlassColour", 1);
+		PlayerPrefs.SetInt("activeSticker", 1);
+		PlayerPrefs.SetInt("activeStickerColour", 2);
+		PlayerPrefs.SetString("underGlow", "00FF00FF");
+		PlayerPrefs.SetString("activeAccessory", "ram");
+		Quiet();
+		Transform decor = Player.Find("Decor");
+		Assert.Equal("skin2", Obj("Player").GetComponent<SpriteRenderer>().sprite.name);
+		Assert.Equal("eyes1", decor.Find("Eyes/Glass").GetComponent<SpriteRenderer>().sprite.name);
+		SpriteRenderer sticker = decor.Find("Stickers/Sticker0").GetComponent<SpriteRenderer>();
+		Assert.Equal("sticker1", sticker.sprite.name);
+		Assert.Equal("0000FF".hexToColor(), sticker.material.GetColor("_Color"));
+		Assert.Equal(Color.green, decor.Find("Underglow").GetComponent<SpriteRenderer>().color);
+		Assert.True(Player.Find("Accessories/Accessory_ram").gameObject.activeSelf);
+
+		EnemyController enemy = Ram("Accessories/Accessory_ram");
+		Assert.Equal(80f, enemy.health);
+		Pc.TakeDamage(150f);
+		Assert.Equal("deadSkin2", Obj("Player").GetComponent<SpriteRenderer>().sprite.name);
+		Assert.Equal("deadEyes1", decor.Find("Eyes/Glass").GetComponent<SpriteRenderer>().sprite.name);
+		Assert.False(decor.Find("Underglow").gameObject.activeSelf);
+
+		PlayerPrefs.SetString("activeAccessory", "saw");
+		Quiet();
+		Assert.Equal(85f, Ram("Accessories/Accessory_saw").health);
+		PlayerPrefs.SetString("activeAccessory", "taser");
+		Quiet();
+		Assert.False(Ram("Accessories/Accessory_taser").GetComponent<EnemyMovement>().enabled);
+	}
+
+	// An enemy from the pool put on the given accessory of the player.
+	static EnemyController Ram(string accessory)
+	{
+		Transform slot = new GameObject("Slot").transform;
+		new GameObject("Point").transform.SetParent(slot, false);
+		Vector3 at = Player.Find(accessory).position + new Vector3(0, 0.6f, 0);
+		EnemyController e = Object.Instantiate(Gm.enemies[0], at, Quaternion.identity, slot).GetComponent<EnemyController>();
+		Frames(0.06f, 0.02f);
+		return e;
+	}
 }

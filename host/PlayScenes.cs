@@ -76,6 +76,7 @@ public static class PlayScenes
 		gm.player = player.transform;
 		Camera.main.gameObject.Add<CameraController>(c => c.player = player.transform);
 
+		if (mode != "Endless") Walls();
 		if (mode == "Endless") Endless(canvas);
 		if (mode == "Areana") Arena(player);
 		if (mode == "Benchmark") Benchmark(canvas, player);
@@ -441,6 +442,15 @@ public static class PlayScenes
 			t.dif = Ui("Difficulty", tut, 0, 0, false).Add<Dropdown>();
 		});
 		tutorial.nextButton = Button("Next", tut, tutorial.NextSlide, "Next");
+	}
+
+	// The bounds of the arena and benchmark floors.
+	static void Walls()
+	{
+		Transform walls = Obj("Walls").transform;
+		for (int i = 0; i < 4; i++)
+			Obj("Wall", walls, i < 2 ? 0 : (i == 2 ? -25f : 25f), i < 2 ? (i == 0 ? -25f : 25f) : 0)
+				.Add<BoxCollider2D>(c => c.size = i < 2 ? new Vector2(51, 1) : new Vector2(1, 51));
 	}
 
 	static void Arena(GameObject player)

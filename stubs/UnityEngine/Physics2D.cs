@@ -20,6 +20,8 @@ namespace UnityEngine
 	{
 		public bool isTrigger;
 		public Vector2 offset;
+		static int count;
+		[NonSerialized] internal int id = ++count;
 		internal Rigidbody2D body { get { return GetComponentInParent<Rigidbody2D>(); } }
 
 		// The collider in world space, measured once a physics step: a circle (round) or a box (half extents along ax, ay).
@@ -145,12 +147,13 @@ namespace UnityEngine
 				if ((rb.constraints & RigidbodyConstraints2D.FreezePositionY) != 0) next.y = p.y;
 				rb.transform.position = new Vector3(next.x, next.y, p.z);
 			}
-			List<Collider2D.Shape> live = Live();
+			// Sweep along x: only shapes whose spans overlap there are tested.
+			List<Collider2D.Shape> live = Live().OrderBy(m => m.center.x - m.reach).ToList();
 			var now = new Dictionary<Tuple<Collider2D, Collider2D>, Collider2D.Shape[]>();
 			for (int i = 0; i < live.Count; i++)
-				for (int j = i + 1; j < live.Count; j++)
+				for (int j = i + 1; j < live.Count && live[j].center.x - live[j].reach <= live[i].center.x + live[i].reach; j++)
 				{
-					Collider2D.Shape a = live[i], b = live[j];
+					Collider2D.Shape a = live[i].c.id < live[j].c.id ? live[i] : live[j], b = a == live[i] ? live[j] : live[i];
 					if ((a.body == null && b.body == null) || a.body == b.body || Ignored(a.c.gameObject.layer, b.c.gameObject.layer)) continue;
 					if (Overlap(a, b)) now[Tuple.Create(a.c, b.c)] = new[] { a, b };
 				}

@@ -153,6 +153,7 @@ public static class PlayScenes
 		Renderer(s, name);
 		s.Add<Rigidbody2D>();
 		s.Add<CircleCollider2D>(c => c.radius = 0.1f);
+		s.Add<DestructionManager>(d => d.deathTime = 3f);
 		if (projectile) s.Add<Projectile>(p => p.hitParticle = Particles(name + "Hit", prefabs));
 		return s.transform;
 	}
@@ -450,7 +451,7 @@ public static class PlayScenes
 		Transform walls = Obj("Walls").transform;
 		for (int i = 0; i < 4; i++)
 			Obj("Wall", walls, i < 2 ? 0 : (i == 2 ? -25f : 25f), i < 2 ? (i == 0 ? -25f : 25f) : 0)
-				.Add<BoxCollider2D>(c => c.size = i < 2 ? new Vector2(51, 1) : new Vector2(1, 51));
+				.Add<BoxCollider2D>(c => c.size = i < 2 ? new Vector2(54, 4) : new Vector2(4, 54));
 	}
 
 	static void Arena(GameObject player)

@@ -59,7 +59,7 @@ namespace UnityEngine
 			foreach (GameObject o in Tree(g, true).ToList())
 				foreach (Behaviour b in o.components.OfType<Behaviour>().ToList())
 				{
-					coroutines.RemoveAll(co => co.owner == b);
+					coroutines.RemoveAll(co => ReferenceEquals(co.owner, b));
 					if (b.awoken && b.isEnabled) Call(b, "OnDisable", null);
 				}
 		}
@@ -140,9 +140,10 @@ namespace UnityEngine
 
 		static void EndOfFrame()
 		{
-			foreach (var d in destroys.ToList())
+			var due = destroys;
+			destroys = new List<KeyValuePair<Object, float>>();
+			foreach (var d in due)
 			{
-				destroys.Remove(d);
 				float left = d.Value - Time.deltaTime;
 				if (left > 0) destroys.Add(new KeyValuePair<Object, float>(d.Key, left));
 				else DestroyNow(d.Key);
@@ -165,7 +166,7 @@ namespace UnityEngine
 				Component c = (Component)obj;
 				if (c is Behaviour && ((Behaviour)c).isActiveAndEnabled && ((Behaviour)c).awoken) Call(c, "OnDisable", null);
 				Forget(c);
-				c.go.components.Remove(c);
+				c.go.components.RemoveAll(x => ReferenceEquals(x, c));
 				return;
 			}
 			if (g.activeInHierarchy) Sleep(g);
@@ -174,18 +175,20 @@ namespace UnityEngine
 				o.destroyed = true;
 				foreach (Component c in o.components) Forget(c);
 			}
-			if (g.transform.parent != null) g.transform.parent.children.Remove(g.transform); else roots.Remove(g);
+			if (g.transform.parent != null) g.transform.parent.children.RemoveAll(t => ReferenceEquals(t, g.transform));
+			else roots.RemoveAll(r => ReferenceEquals(r, g));
 		}
 
 		static void Forget(Component c)
 		{
 			c.destroyed = true;
 			Behaviour b = c as Behaviour;
-			if (b == null) return;
-			behaviours.Remove(b);
-			unstarted.Remove(b);
-			invokes.RemoveAll(p => p.target == b);
-			coroutines.RemoveAll(co => co.owner == b);
+			if (ReferenceEquals(b, null)) return;
+			// By reference: destroyed objects compare equal to one another, as Unity's null does.
+			behaviours.RemoveAll(x => ReferenceEquals(x, b));
+			unstarted.RemoveAll(x => ReferenceEquals(x, b));
+			invokes.RemoveAll(p => ReferenceEquals(p.target, b));
+			coroutines.RemoveAll(co => ReferenceEquals(co.owner, b));
 		}
 
 		/// <summary>Builds a scene: objects made in build are woken together once it returns.</summary>

@@ -84,7 +84,7 @@ namespace UnityEngine
 	public static class Physics2D
 	{
 		static HashSet<int> ignored = new HashSet<int>();
-		static Dictionary<Tuple<Collider2D, Collider2D>, Collider2D.Shape[]> touching = new Dictionary<Tuple<Collider2D, Collider2D>, Collider2D.Shape[]>();
+		static Dictionary<long, Collider2D.Shape[]> touching = new Dictionary<long, Collider2D.Shape[]>();
 
 		public static void IgnoreLayerCollision(int a, int b, bool ignore = true)
 		{
@@ -149,13 +149,13 @@ namespace UnityEngine
 			}
 			// Sweep along x: only shapes whose spans overlap there are tested.
 			List<Collider2D.Shape> live = Live().OrderBy(m => m.center.x - m.reach).ToList();
-			var now = new Dictionary<Tuple<Collider2D, Collider2D>, Collider2D.Shape[]>();
+			var now = new Dictionary<long, Collider2D.Shape[]>();
 			for (int i = 0; i < live.Count; i++)
 				for (int j = i + 1; j < live.Count && live[j].center.x - live[j].reach <= live[i].center.x + live[i].reach; j++)
 				{
 					Collider2D.Shape a = live[i].c.id < live[j].c.id ? live[i] : live[j], b = a == live[i] ? live[j] : live[i];
 					if ((a.body == null && b.body == null) || a.body == b.body || Ignored(a.c.gameObject.layer, b.c.gameObject.layer)) continue;
-					if (Overlap(a, b)) now[Tuple.Create(a.c, b.c)] = new[] { a, b };
+					if (Overlap(a, b)) now[(long)a.c.id << 32 | (uint)b.c.id] = new[] { a, b };
 				}
 			foreach (var pair in now)
 				Send(pair.Value, touching.ContainsKey(pair.Key) ? "Stay2D" : "Enter2D");

@@ -15,6 +15,9 @@ public class MenuJobs : Play
 		Assert.Equal("100", Text("Canvas/ResearchPointsText"));
 		Do("click Canvas/NotificationWindow/Close");
 		Assert.Null(Obj("Canvas/NotificationWindow"));
+		Load("MainMenu");
+		Assert.Null(Obj("Canvas/NotificationWindow"));
+		Assert.Equal(100, PlayerPrefs.GetInt("researchPoints"));
 
 		PlayerPrefs.SetString("lastDate", DateTime.Now.AddDays(-1).ToString());
 		Load("MainMenu");

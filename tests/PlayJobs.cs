@@ -236,8 +236,10 @@ public class PlayJobs : Play
 		Transform slot = new GameObject("Slot").transform;
 		new GameObject("Point").transform.SetParent(slot, false);
 		Vector3 at = Player.Find(accessory).position + new Vector3(0, 0.6f, 0);
+		Gm.SetAllowSpawns(true);
 		EnemyController e = Object.Instantiate(Gm.enemies[0], at, Quaternion.identity, slot).GetComponent<EnemyController>();
 		Frames(0.06f, 0.02f);
+		Gm.SetAllowSpawns(false);
 		return e;
 	}
 }

@@ -19,6 +19,7 @@ public abstract class Play : IDisposable
 		PlayerPrefs.DeleteAll();
 		Time.timeScale = 1;
 		Application.quitRequested = false;
+		Input.mousePosition = Vector3.zero;
 		Console.SetOut(output);
 	}
 

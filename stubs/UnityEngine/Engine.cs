@@ -251,7 +251,7 @@ namespace UnityEngine
 			{
 				bool engine = t.Namespace != null && t.Namespace.StartsWith("UnityEngine");
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					if (!f.IsNotSerialized && (engine || f.IsPublic)) f.SetValue(dst, Remap(f.GetValue(src), map));
+					if ((f.Attributes & FieldAttributes.NotSerialized) == 0 && (engine || f.IsPublic)) f.SetValue(dst, Remap(f.GetValue(src), map));
 			}
 		}
 

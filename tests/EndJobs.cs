@@ -88,6 +88,7 @@ public class EndJobs : Play
 		Random.InitState(3);
 		PlayerPrefs.SetInt("completedTut", 1);
 		PlayerPrefs.SetInt("hiScoreAreanaTwo", 5);
+		PlayerPrefs.SetInt("luck", 0);
 		Load("AreanaPicker");
 		Assert.Equal("5", Text("Canvas/AreanaTwo/hiScoreAreanaTwo/Value"));
 		Do("click Canvas/AreanaTwo");

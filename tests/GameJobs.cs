@@ -64,6 +64,7 @@ public class GameJobs : Play
 	{
 		PlayerPrefs.SetInt("movementSpeed", 10);
 		StartGame();
+		Obj("Player").GetComponent<PlayerStats>().canTakeDamage = false;
 		Frames(0.1f);
 		Transform tiles = Obj("Tiles").transform;
 		Assert.Equal(2, tiles.childCount);
@@ -120,6 +121,7 @@ public class GameJobs : Play
 	[Fact]
 	public void FlamerSuicideSecurityAndMineAttackInTheirOwnWays()
 	{
+		PlayerPrefs.SetInt("luck", 0);
 		StartGame();
 		Frames(0.1f);
 		Flamer flamer = Spawn("Flamer", 2f).GetComponent<Flamer>();

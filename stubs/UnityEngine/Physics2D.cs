@@ -75,9 +75,6 @@ namespace UnityEngine
 	public struct RaycastHit2D
 	{
 		public Collider2D collider;
-		public Vector2 point;
-		public float distance;
-		public Transform transform { get { return collider == null ? null : collider.transform; } }
 		public static implicit operator bool(RaycastHit2D hit) { return hit.collider != null; }
 	}
 
@@ -189,7 +186,7 @@ namespace UnityEngine
 			{
 				Vector2 at = origin + direction * Math.Min(d, distance);
 				Collider2D.Shape hit = targets.Where(c => Touches(c, at, radius)).OrderBy(c => (c.center - at).magnitude).FirstOrDefault();
-				if (hit != null) return new RaycastHit2D { collider = hit.c, point = Nearest(hit, at), distance = Math.Min(d, distance) };
+				if (hit != null) return new RaycastHit2D { collider = hit.c };
 			}
 			return new RaycastHit2D();
 		}

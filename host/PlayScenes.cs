@@ -318,7 +318,7 @@ public static class PlayScenes
 			Transform stealthSlots = Obj("StealthSlots", sp).transform;
 			for (int i = 0; i < 3; i++) Slot(i < 2 ? slots : stealthSlots, i == 1 ? -2.5f : 2.5f, i == 2 ? -3f : 3f);
 		}
-		foreach (float y in new[] { -5.5f, 5.5f }) Obj("Wall", t.transform, 0, y).Add<BoxCollider2D>(c => c.size = new Vector2(10, 1));
+		foreach (float y in new[] { -5.5f, 5.5f }) Obj("Side", t.transform, 0, y).Add<BoxCollider2D>(c => c.size = new Vector2(10, 1));
 		return t;
 	}
 

@@ -55,8 +55,11 @@ public class GameJobs : Play
 		Projectile[] shots = All<Projectile>();
 		Assert.InRange(shots.Length, 15, 25);
 		Assert.True(shots.Max(s => Player.position.y - s.transform.position.y) > 5f);
-		Frames(1f);
+		Do("release Canvas/AimJoystick");
+		Frames(2f);
 		Assert.InRange(Camera.main.transform.position.y, 4.8f, 5.2f);
+		Vector2 toPointer = Camera.main.ScreenToWorldPoint(Input.mousePosition) - Player.position;
+		Assert.True(Vector2.Distance(Player.up, toPointer / toPointer.magnitude) < 0.1f);
 	}
 
 	[Fact]

@@ -113,6 +113,7 @@ public class MenuJobs : Play
 		Assert.True(theme.isPlaying);
 		Assert.Equal(0.2f, theme.volume);
 		Load("Workshop");
+		Assert.True(theme != null && theme.isPlaying);
 		Load("MainMenu");
 		Frames(0.1f);
 		Assert.Single(UnityEngine.Object.FindObjectsOfType(typeof(TitleTheme)));

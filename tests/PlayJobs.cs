@@ -55,6 +55,9 @@ public class PlayJobs : Play
 		Place(Tm.warehouseTilesList[0], "Trap");
 		Frames(0.1f);
 		Assert.Equal(65f, Pc.health);
+		Assert.NotNull(Obj("Sparks(Clone)"));
+		Frames(1f);
+		Assert.Null(Obj("Sparks(Clone)"));
 		Place(Tm.tilesList[1], "LaserWall");
 		for (int i = 0; i < 25 && Pc.health == 65f; i++) Frames(0.1f);
 		Assert.True(Pc.health < 50f);

@@ -92,16 +92,24 @@ public class GameRules : Play
 		Transform from = Obj("Tiles").transform.GetChild(0);
 		string[] steps = { "warehouse", "warehouse", "hard", "controlRoom", "hard" };
 		string[] made = { "warehouseTransition", "warehouseTile0", "hardTransition", "controlRoomTransition", "hard2Transition" };
+		Transform tile = null;
 		for (int i = 0; i < steps.Length; i++)
 		{
 			Gm.levelProgress = steps[i];
 			Tm.MakeNewHorizontalTile(-1, from, 10f);
-			Transform tile = Obj("Tiles").transform.GetChild(Obj("Tiles").transform.childCount - 1);
+			tile = Obj("Tiles").transform.GetChild(Obj("Tiles").transform.childCount - 1);
 			Assert.Equal(made[i] + "(Clone)", tile.name);
 			Assert.Equal(i != 1, tile.GetComponent<SpriteRenderer>().flipX);
 			Assert.True(tile.GetComponent<Tilling>().hasRightTile);
 			Assert.Equal(from.position.x - 10f, tile.position.x);
 		}
+		Frames(0.05f);
+		Assert.True(tile.Find("Wall/Sign").right.x < -0.9f);
+		Random.InitState(1);
+		Transform[] offices = Enumerable.Range(0, 10).Select(i => Object.Instantiate(Tm.officeTilesTwo[0]).transform).ToArray();
+		Frames(1f);
+		Assert.InRange(offices.Count(t => t.Find("Blocks/BlockA").gameObject.activeSelf), 1, 9);
+		Assert.True(offices[0].Find("Fan").up.x < -0.9f);
 		blockedColour colours = Tm.blockedTilePrefab.GetComponent<blockedColour>();
 		var cases = new[] { new { tile = Tm.warehouseTilesList[0], colour = colours.warehouseFloorColour },
 			new { tile = Tm.prehardTransitionTile, colour = colours.labFloorColour },

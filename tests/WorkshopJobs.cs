@@ -17,6 +17,7 @@ public class WorkshopJobs : Play
 	public void ShellSwitchesWindowsAndGoesHome()
 	{
 		Points(30);
+		PlayerPrefs.SetInt("sfx", 1);
 		Load("Workshop");
 		Assert.Equal("30", Text("Canvas/ResearchPointsText"));
 		Assert.NotNull(Obj("Canvas/Spinner"));
@@ -26,6 +27,7 @@ public class WorkshopJobs : Play
 		Assert.Equal(new Vector2(10, 100), Find<RectTransform>("Canvas/Home/ScrollBar").sizeDelta);
 
 		Tab("Perks");
+		Assert.True(Find<AudioSource>("Canvas/Tabs/Perks").isPlaying);
 		Assert.Null(Obj("Canvas/Home"));
 		Assert.Equal("back", Find<Image>("Canvas/HomeButton").sprite.name);
 		Do("click Canvas/Perks/doubleHealth/Button");

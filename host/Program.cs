@@ -34,12 +34,23 @@ public static class Program
 	/// <summary>Runs one command; false once the host should end.</summary>
 	public static bool Run(string line)
 	{
+		try { return Command(line); }
+		catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException)
+		{
+			Console.WriteLine("Could not read: " + line);
+			return true;
+		}
+	}
+
+	static bool Command(string line)
+	{
 		string[] a = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
 		if (a.Length == 0) return true;
 		GameObject g = a.Length > 1 && a[0] != "load" && a[0] != "wait" && a[0] != "key" && a[0] != "show" ? Find(a[1]) : null;
 		switch (a[0])
 		{
 			case "load":
+				if (!SceneManager.builders.ContainsKey(a[1])) throw new ArgumentException(a[1]);
 				SceneManager.LoadScene(a[1]);
 				Engine.Frame(0);
 				Engine.Frame(0);

@@ -185,6 +185,20 @@ public class GameRules : Play
 public class MenuRules : Play
 {
 	[Fact]
+	public void EveryMenuButtonLoadsItsScene()
+	{
+		var buttons = new[] { "MainMenu:Play:Game", "MainMenu:Areana:AreanaPicker", "MainMenu:Benchmark:Benchmark", "AreanaPicker:MainMenu:MainMenu" }
+			.Concat(new[] { "AreanaOne", "AreanaTwo", "AreanaThree", "AreanaFour", "AreanaFive", "AreanaDoom", "LabAreana", "ExecutiveAreana" }.Select(a => "AreanaPicker:" + a + ":" + a));
+		foreach (string[] b in buttons.Select(b => b.Split(':')))
+		{
+			Load(b[0]);
+			Do("click Canvas/" + b[1]);
+			Frames(0.2f);
+			Assert.Equal(b[2], UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+		}
+	}
+
+	[Fact]
 	public void BackCountResetsAfterSixSecondsAndAConfirmedQuitSkipsTheDialog()
 	{
 		Load("MainMenu");

@@ -83,7 +83,7 @@ public static class PlayScenes
 	}
 
 	static Transform[] enemies, hardEnemies;
-	static Transform turret, deathStrike;
+	static Transform turret, deathStrike, PlayerShot;
 
 	static void Prefabs(string mode)
 	{
@@ -143,8 +143,6 @@ public static class PlayScenes
 		strike.Add<DeathStrike>(d => { d.explosionPrefab = Particles("Explosion", prefabs); d.clip = Clip("explosion"); });
 		deathStrike = strike.transform;
 	}
-
-	static Transform PlayerShot;
 
 	static Transform Shot(string name, int layer, bool projectile = true)
 	{
@@ -374,7 +372,7 @@ public static class PlayScenes
 		plant.Add<ChangeOpacity>();
 		GameObject blocks = Obj("Blocks", tile, 3.5f, 3.5f);
 		blocks.Add<BlockSpawner>(b => b.blocks = new[] { Piece("BlockA", blocks.transform, 0, 0, false).gameObject, Piece("BlockB", blocks.transform, 0.5f, 0, false).gameObject });
-		Obj("Fan", tile, 0, 4f).Add<UnityEngine.SpriteRenderer>().gameObject.Add<Rotate>(r => r.rotSpeed = 2f);
+		Piece("Fan", tile, 0, 4f).gameObject.Add<Rotate>(r => r.rotSpeed = 2f);
 	}
 
 	static void Turrets(Transform tile)

@@ -82,7 +82,7 @@ public static class PlayScenes
 		if (mode == "Benchmark") Benchmark(canvas, player);
 	}
 
-	static Transform[] enemies, hardEnemies;
+	static Transform[] enemies;
 	static Transform turret, deathStrike, PlayerShot;
 
 	static void Prefabs(string mode)
@@ -111,9 +111,8 @@ public static class PlayScenes
 		turret = Enemy("Turrent", bullet, 200, 8, 0f, 1.5f, 30);
 		Transform forklift = Enemy("Falklift", null, 300, 0, 3f, 1f, 15);
 		enemies = new[] { assault, suicide, flamer, sec, hover, stealth, corrosive };
-		hardEnemies = new[] { assault, corrosive, mine, forklift };
 		gm.enemies = enemies;
-		gm.hardEnemies = hardEnemies;
+		gm.hardEnemies = new[] { assault, corrosive, mine, forklift };
 
 		string[] kinds = { "Bomb", "Doublexp", "HealthPlus", "HealthPlusTimed", "BoostDamage", "BoostArmor" };
 		gm.powerups = new Transform[kinds.Length];

@@ -6,7 +6,7 @@ using System.Linq;
 namespace UnityEngine
 {
 	[Flags]
-	public enum RigidbodyConstraints2D { None = 0, FreezePositionX = 1, FreezePositionY = 2, FreezeRotation = 4 }
+	public enum RigidbodyConstraints2D { FreezePositionX = 1, FreezePositionY = 2, FreezeRotation = 4 }
 
 	public class Rigidbody2D : Behaviour
 	{

@@ -74,7 +74,7 @@ public static class Build
 		return b;
 	}
 
-	public static Toggle Toggle(string name, Transform parent) { return Image(name, parent).gameObject.Add<Toggle>(); }
+	public static Toggle Toggle(string name, Transform parent) { return Image(name, parent).gameObject.Add<Toggle>(t => t.isOn = true); }
 
 	public static SpriteRenderer Renderer(GameObject g, string sprite, int order = 0)
 	{

@@ -90,7 +90,7 @@ public static class MenuScenes
 		sm.settingsButton = Button("SettingsButton", canvas, null, "Settings");
 		sm.FPSCounter = fps;
 		Button("Close", settings.transform, () => settings.SetActive(false), "Close");
-		Button("Mute", canvas).gameObject.Add<VolManager>(v => { v.volOn = Sprite("volOn"); v.volOff = Sprite("volOff"); });
+		Button("Mute", canvas).gameObject.Add<VolManager>(v => { v.volOn = v.GetComponent<Image>().sprite = Sprite("volOn"); v.volOff = Sprite("volOff"); });
 
 		Button share = Button("Share", canvas, null, "Share");
 		GameObject panel = Ui("SharePanel", canvas);

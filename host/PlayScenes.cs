@@ -240,10 +240,12 @@ public static class PlayScenes
 		Transform front = Obj("Accessory_front_guns", acc, 0, 0, false).transform;
 		for (int i = 0; i < 2; i++) Obj("Muzzle", Obj("FrontGun" + i, front, i == 0 ? -0.3f : 0.3f, 0.6f).transform, 0, 0.3f);
 		GameObject ram = Obj("Accessory_ram", acc, 0, 0.7f, false);
+		ram.layer = PlayerLayer;
 		ram.Add<BoxCollider2D>(c => c.size = new Vector2(1, 0.4f));
 		ram.Add<AudioSource>();
 		ram.Add<PlayerRam>(r => r.hitParts = Particles("RamHit", prefabs));
 		GameObject saw = Obj("Accessory_saw", acc, 0, 0.7f, false);
+		saw.layer = PlayerLayer;
 		saw.Add<CircleCollider2D>(c => c.radius = 0.4f);
 		saw.Add<PlayerSaw>(s => { s.sparks = Particles("SawSparks", prefabs); s.aud = new[] { Clip("saw") }; });
 		GameObject taser = Obj("Accessory_taser", acc, 0, 0, false);
@@ -313,7 +315,7 @@ public static class PlayScenes
 			Transform sp = Obj("Spawner", t.transform).transform;
 			Transform slots = Obj("Slots", sp).transform;
 			Transform stealthSlots = Obj("StealthSlots", sp).transform;
-			for (int i = 0; i < 3; i++) Slot(i < 2 ? slots : stealthSlots, i == 1 ? -2.5f : 2.5f, i == 2 ? -3f : 3f);
+			for (int i = 0; i < 4; i++) Slot(i < 2 ? slots : stealthSlots, i % 2 == 1 ? -2.5f : 2.5f, i < 2 ? 3f : -3f);
 		}
 		foreach (float y in new[] { -5.5f, 5.5f }) Obj("Side", t.transform, 0, y).Add<BoxCollider2D>(c => c.size = new Vector2(10, 1));
 		return t;

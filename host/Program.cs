@@ -100,13 +100,14 @@ public static class Program
 
 	static void Wait(float seconds)
 	{
+		// Each frame's delta is the real time since the previous frame, as the engine measures it.
 		Stopwatch clock = Stopwatch.StartNew();
-		int frames = (int)Math.Round(seconds / FrameTime);
-		for (int i = 1; i <= frames && !Application.quitRequested; i++)
+		for (double last = 0, now; last < seconds && !Application.quitRequested; last = now)
 		{
-			Engine.Frame(FrameTime);
-			int ahead = (int)(i * FrameTime * 1000 - clock.ElapsedMilliseconds);
+			int ahead = (int)((last + FrameTime) * 1000 - clock.ElapsedMilliseconds);
 			if (ahead > 0) Thread.Sleep(ahead);
+			now = clock.Elapsed.TotalSeconds;
+			Engine.Frame((float)(now - last));
 		}
 	}
 

@@ -81,6 +81,7 @@ public class GameJobs : Play
 		Transform blocked = Obj("BlockedTiles").transform;
 		Assert.True(blocked.GetChild(blocked.childCount - 1).position.x > 100f);
 		Assert.True(tiles.childCount <= 7);
+		Assert.Contains(All<EnemyController>().GroupBy(e => e.transform.parent.parent), slots => slots.Count() == 2);
 	}
 
 	[Fact]

@@ -88,6 +88,12 @@ public class MenuJobs : Play
 		Do("click Canvas/SettingsButton");
 		Do("set Canvas/Settings/MusicVolume 0.6");
 		Assert.Equal(0.6f, PlayerPrefs.GetFloat("musicVol"));
+		Load("Workshop");
+		Load("MainMenu");
+		Frames(0.1f);
+		Assert.Equal(0.6f, Find<AudioSource>("TitleTheme").volume);
+		Do("click Canvas/SettingsButton");
+		Assert.Equal(0.6f, Find<Slider>("Canvas/Settings/MusicVolume").value);
 		Do("click Canvas/Settings/MusicToggle");
 		Assert.Equal(0f, PlayerPrefs.GetFloat("musicVol"));
 		Do("click Canvas/Settings/SfxToggle");
@@ -98,6 +104,7 @@ public class MenuJobs : Play
 		Do("set Canvas/Settings/Quality 2");
 		Assert.Equal(2, QualitySettings.GetQualityLevel());
 		Assert.Equal(2, PlayerPrefs.GetInt("quality"));
+		Assert.Equal("volOn", Find<Image>("Canvas/Mute").sprite.name);
 		Do("click Canvas/Mute");
 		Assert.Equal(0f, AudioListener.volume);
 		Do("click Canvas/Mute");

@@ -217,6 +217,7 @@ public class PlayJobs : Play
 		Assert.Equal("0000FF".hexToColor(), sticker.material.GetColor("_Color"));
 		Assert.Equal(Color.green, decor.Find("Underglow").GetComponent<SpriteRenderer>().color);
 		Assert.True(Player.Find("Accessories/Accessory_ram").gameObject.activeSelf);
+		ShotsFlyOut();
 
 		EnemyController enemy = Ram("Accessories/Accessory_ram");
 		Assert.Equal(80f, enemy.health);
@@ -227,10 +228,18 @@ public class PlayJobs : Play
 
 		PlayerPrefs.SetString("activeAccessory", "saw");
 		Quiet();
+		ShotsFlyOut();
 		Assert.Equal(85f, Ram("Accessories/Accessory_saw").health);
 		PlayerPrefs.SetString("activeAccessory", "taser");
 		Quiet();
 		Assert.False(Ram("Accessories/Accessory_taser").GetComponent<EnemyMovement>().enabled);
+	}
+
+	// The player's lasers pass its contact accessories and fly on.
+	static void ShotsFlyOut()
+	{
+		Frames(1f);
+		Assert.Contains(Object.FindObjectsOfType(typeof(Projectile)).Cast<Projectile>(), s => Vector2.Distance(s.transform.position, Player.position) > 3f);
 	}
 
 	// An enemy from the pool put on the given accessory of the player.

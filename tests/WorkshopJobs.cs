@@ -106,16 +106,22 @@ public class WorkshopJobs : Play
 	[Fact]
 	public void LooksAreResearchedAndSelected()
 	{
+		Load("MainMenu");
 		Points(2000);
 		Load("Workshop");
 		Tab("Paint");
+		Assert.Equal("Paint Active", Label("Paint/Paint0"));
 		Do("click Canvas/Paint/Paint2/Button");
 		Assert.Equal(2, PlayerPrefs.GetInt("playerSkin"));
+		Assert.Equal("Select Paint", Label("Paint/Paint0"));
 		Do("click Canvas/Paint/Paint0/Button");
 		Assert.Equal(0, PlayerPrefs.GetInt("playerSkin"));
 		Tab("Eyes");
 		Do("click Canvas/Eyes/Eyes1/Button");
 		Assert.Equal(1, PlayerPrefs.GetInt("GlassColour"));
+		Assert.Equal("Select Color", Label("Eyes/Eyes0"));
+		Do("click Canvas/Eyes/Eyes0/Button");
+		Assert.Equal(0, PlayerPrefs.GetInt("GlassColour"));
 		Tab("Stickers");
 		Assert.Equal("Sticker Active", Label("Stickers/Sticker200"));
 		Do("click Canvas/Stickers/Sticker1/Button");

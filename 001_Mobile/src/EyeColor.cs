@@ -25,6 +25,9 @@ public class EyeColor : MonoBehaviour {
 		if (!PlayerPrefs.HasKey("GlassColour"))
 		{
 			PlayerPrefs.SetInt("GlassColour", 0);
+		}
+		if (!PlayerPrefs.HasKey("GlassColour" + 0))
+		{
 			PlayerPrefs.SetInt("GlassColour" + 0, 1);
 		}
 

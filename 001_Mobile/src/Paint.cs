@@ -21,13 +21,13 @@ public class Paint : MonoBehaviour {
 
 		btn = transform.GetChild(transform.childCount - 1).GetComponent<Button>();
 
-		// The card is drawn before paint 0 is seeded, so on first run that card reads as unowned
-		// until a sibling refreshes it.
-		SetPaintCard(); //Update the card look
 		if(!PlayerPrefs.HasKey("playerSkin")){
 			PlayerPrefs.SetInt("playerSkin", 0);
+		}
+		if(!PlayerPrefs.HasKey("playerSkinOwned"+0)){
 			PlayerPrefs.SetInt("playerSkinOwned"+0, 1);
 		}
+		SetPaintCard(); //Update the card look
 	}
 
 	//Set the look for each Paint.

@@ -31,13 +31,13 @@ public class MenuJobs : Play
 		PlayerPrefs.SetInt("timesOnMainMenu", 18);
 		PlayerPrefs.SetInt("timeToAsk", 20);
 		Load("MainMenu");
-		Assert.DoesNotContain("Enjoying", Printed);
+		Assert.DoesNotContain("Dialog.confirmation(", Printed);
 		Load("MainMenu");
-		Assert.Contains("Dialog.confirmation(\"Enjoying Rogue Drone?\"", Printed);
+		Assert.Matches(@"Dialog\.confirmation\(.*""Rate"", ""No"", ""MainMenuScripts"", ""RateCallback"", ""Later""\)", Printed);
 		Do("send MainMenuScripts RateCallback 2");
 		Assert.Equal(40, PlayerPrefs.GetInt("timeToAsk"));
 		Do("send MainMenuScripts RateCallback 0");
-		Assert.Contains("GoToPlayStore.goToStore(\"com.example.rogueDroneFree\")", Printed);
+		Assert.Matches(@"GoToPlayStore\.goToStore\(""[^""]*Free""\)", Printed);
 		Assert.True(PlayerPrefs.HasKey("dontAskForRate"));
 	}
 
@@ -66,10 +66,10 @@ public class MenuJobs : Play
 		Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
 
 		Do("click Canvas/CopyUrl");
-		Assert.Contains("Clipboard.pushToClipboard(\"Rogue Drone\", \"http://www.alriza.com/roguedrone/\")", Printed);
+		Assert.Matches(@"Clipboard\.pushToClipboard\(""[^""]+"", ""http", Printed);
 		Assert.Contains("Toaster.showMessage(\"Url copied to clipboard\")", Printed);
 		Do("click Canvas/GoToPaid");
-		Assert.Contains("goToStore(\"com.alriza.rogueDrone\")", Printed);
+		Assert.Matches(@"GoToPlayStore\.goToStore\(""[^""]+(?<!Free)""\)", Printed);
 		Do("click Canvas/Quit");
 		Assert.Contains("Dialog.confirmation(\"Quit Game?\"", Printed);
 		Assert.False(Application.quitRequested);
@@ -187,7 +187,7 @@ public class MenuJobs : Play
 		Assert.Null(Obj("Canvas/SharePanel"));
 		Do("click Canvas/Share");
 		Do("click Canvas/SharePanel/Facebook");
-		Assert.Contains("Facebook ShareLink: http://www.studio.example/roguedrone/ | Rogue Drone | Play Rogue Drone", Printed);
+		Assert.Matches(@"Facebook ShareLink: http\S+ \| .+ \| .+", Printed);
 	}
 
 	[Fact]

@@ -145,4 +145,12 @@ public class EndJobs : Play
 		Assert.NotNull(Obj("Player"));
 		Assert.Null(Obj("Canvas/EndMenu"));
 	}
+
+	[Fact]
+	public void BenchmarkCountsWithTheFpsCounterSettingOff()
+	{
+		Load("Benchmark");
+		Frames(2f, 0.1f);
+		Assert.Equal("AVG  : 10", Text("Canvas/AvgFPS"));
+	}
 }

@@ -225,7 +225,7 @@ public class MenuRules : Play
 		}
 		Assert.Equal("AVG  : 37", Text("Canvas/AvgFPS"));
 		Assert.Equal(new[] { 30f, 61f }, new[] { bm.lowFPS, bm.highFPS });
-		string[] names = { "Fastest", "Simple", "Good", "Good", "Beautiful", "Fantastic" };
+		string[] names = { "Fastest", "Fast", "Simple", "Good", "Beautiful", "Fantastic" };
 		for (int level = 0; level < 6; level++)
 		{
 			QualitySettings.SetQualityLevel(level);

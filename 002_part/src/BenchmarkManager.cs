@@ -47,10 +47,7 @@ public class BenchmarkManager : MonoBehaviour
 		// about 60.
 		QualitySettings.vSyncCount = 0 ;
 		Application.targetFrameRate = 60 ;
-	}
-	
-	public virtual void Start()
-	{
+		// Found before the counter's Start, which hides it when the FPS counter setting is off.
 		fpsCounter = (FPSCounter)GameObject.Find( "FPSText" ).GetComponent( typeof( FPSCounter ) );
 	}
 	
@@ -59,6 +56,8 @@ public class BenchmarkManager : MonoBehaviour
 		// 180 seconds is the three-minute run length.
 		if ( time < 180 )
 		{
+			// The run needs the counter's readings, so it counts whatever the setting.
+			fpsCounter.gameObject.SetActive ( true ) ;
 			time += Time.deltaTime ;
 			int seconds = Mathf.RoundToInt(time);
 			timeEclapsed.text = RuntimeServices.op_Addition("Time : ", (object)seconds);
@@ -120,17 +119,16 @@ public class BenchmarkManager : MonoBehaviour
 	{
 		int quality = QualitySettings.GetQualityLevel();
 		string settingToString = string.Empty;
-		// Levels 2 and 3 both show "Good".
 		switch (quality)
 		{
 			case 0:
 				settingToString = "Fastest";
 				break;
 			case 1:
-				settingToString = "Simple";
+				settingToString = "Fast";
 				break;
 			case 2:
-				settingToString = "Good";
+				settingToString = "Simple";
 				break;
 			case 3:
 				settingToString = "Good";

@@ -112,6 +112,7 @@ public class EndJobs : Play
 		player.position = Obj("SideSpawner").transform.position + new Vector3(4f, 0, 0);
 		Frames(60f, 0.1f);
 		Assert.Equal(200f, Gm.enemyHealthBoost);
+		Assert.Equal(10, Find<AreanaSpawner>("AreanaSpawner").enemiesInPlay.Count);
 		Assert.NotNull(Obj("SideSpawner").transform.GetComponentInChildren<EnemyController>());
 		player.GetComponent<PlayerStats>().canTakeDamage = true;
 		Frames(20f);

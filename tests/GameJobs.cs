@@ -163,6 +163,12 @@ public class GameJobs : Play
 		Player.position = stealth.transform.position - new Vector3(3f, 0, 0);
 		Frames(0.1f);
 		Assert.Equal("StealthVisible", stealth.GetComponent<SpriteRenderer>().sprite.name);
+		Gm.enemyHealthBoost = 50f;
+		EnemyController hit = Spawn("Stealth", -12f);
+		Frames(0.1f);
+		hit.TakeDamage(10f);
+		Frames(0.1f);
+		Assert.Equal("StealthVisible", hit.GetComponent<SpriteRenderer>().sprite.name);
 
 		EnemyController forklift = Spawn("Falklift", -6f);
 		forklift.TakeDamage(10f);

@@ -96,6 +96,9 @@ public class MenuJobs : Play
 		Assert.Equal(0.6f, Find<Slider>("Canvas/Settings/MusicVolume").value);
 		Do("click Canvas/Settings/MusicToggle");
 		Assert.Equal(0f, PlayerPrefs.GetFloat("musicVol"));
+		Do("set Canvas/Settings/MusicVolume 0.5");
+		Assert.Equal(0.5f, Find<Slider>("Canvas/Settings/MusicVolume").value);
+		Assert.True(Find<Toggle>("Canvas/Settings/MusicToggle").isOn);
 		Do("click Canvas/Settings/SfxToggle");
 		Assert.Equal(0, PlayerPrefs.GetInt("sfx"));
 		Do("click Canvas/Settings/FpsToggle");

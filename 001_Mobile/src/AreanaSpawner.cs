@@ -97,9 +97,9 @@ public class AreanaSpawner : MonoBehaviour {
             baseSpawnTimer = 0.8f;
             maxSpawns = 12;
         }
-        // This last stage leaves maxSpawns at 12, so nothing guards it and it repeats on every
-        // frame that rounds to 105.
-        if (Mathf.RoundToInt(gm.gameTimer) == 105 && maxSpawns == 12)
+        // This last stage leaves maxSpawns at 12, so the strike interval it shortens is what makes
+        // it fire once.
+        if (Mathf.RoundToInt(gm.gameTimer) == 105 && maxSpawns == 12 && deathStrikeTime == 20)
         {
             enemiesInPlay.Add(gm.enemies[6]);
             deathStrikeTime = 10;

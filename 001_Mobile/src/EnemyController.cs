@@ -62,8 +62,9 @@ public class EnemyController : MonoBehaviour
         // Mines never get health set here, so it stays 0.
         if (stats.type != "Mine")
         {
-            // Health is the difficulty-scaled stat plus the game-wide enemyHealthBoost.
-            health = stats.health + gm.enemyHealthBoost;
+            // Max health is the difficulty-scaled stat plus the game-wide enemyHealthBoost.
+            stats.health += gm.enemyHealthBoost;
+            health = stats.health;
         }
 
         // Counted first, then uncounted and destroyed if the manager refuses the spawn, so
@@ -111,7 +112,7 @@ public class EnemyController : MonoBehaviour
         // overlapping drones can separate.
         if (collision.gameObject.tag == "Enemy" && Vector2.Distance(player.transform.position.ToVector2(), transform.position.ToVector2()) > 10f)
         {
-            collision.collider.enabled = false;
+            col.enabled = false;
             Invoke("FixCollider", 0.5f);
         }
     }

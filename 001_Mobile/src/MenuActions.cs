@@ -133,18 +133,20 @@ public class MenuActions : MonoBehaviour {
 		// Load scene in background
 		AsyncOperation ao = SceneManager.LoadSceneAsync (scene);
 		ao.allowSceneActivation = false;
+		bool adRequested = false;
 		while (! ao.isDone)
 		{
 			// percentage calculation
 			float progress = Mathf.Clamp01 (ao.progress / 0.9f);
 			if (ao.progress >= 0.9f) { // finished loading
 				if (showAd) { // if ad avail
-					Advertisement.Show ("video", new ShowOptions () {
+					if (!adRequested) Advertisement.Show ("video", new ShowOptions () {
 						resultCallback = delegate (ShowResult res) {
 							// dont show any more videos
 							showAd = false;
 						}
 					}); 
+					adRequested = true;
 				} else { // no ad
 					ao.allowSceneActivation = true;
 				}

@@ -26,7 +26,7 @@ public class Projectile : MonoBehaviour
             {
                 // Level 5 takes 5.4 off enemy damage; it never drops below 1.
                 damage -= (PlayerPrefs.GetInt("armourStrength") * 1.08f);
-                if(damage <= 0)
+                if(damage < 1)
                 {
                     damage = 1;
                 }

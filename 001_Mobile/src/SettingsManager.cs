@@ -40,7 +40,7 @@ public class SettingsManager : MonoBehaviour {
 		sfxToggle.onValueChanged.AddListener(delegate { SetSFX(); });
 		musicToggle.onValueChanged.AddListener(delegate { 
 			if(musicToggle.isOn){
-				musicVol.value = 0.2f;
+				if(musicVol.value == 0) musicVol.value = 0.2f;
 			} else {
 				musicVol.value = 0f;
 			}
@@ -53,8 +53,8 @@ public class SettingsManager : MonoBehaviour {
 		// and applies the stored setting, such as the FPS counter's visibility.
 		fpsToggle.isOn = (PlayerPrefs.GetInt("fpsCounter") == 0) ? false : true;
 		sfxToggle.isOn = (PlayerPrefs.GetInt("sfx") == 0) ? false : true;
-		musicToggle.isOn = (PlayerPrefs.GetFloat("musicVol") == 0) ? false : true;
 		musicVol.value = PlayerPrefs.GetFloat("musicVol");
+		musicToggle.isOn = (PlayerPrefs.GetFloat("musicVol") == 0) ? false : true;
 		
 		// The panel hides itself once setup is done and is shown again by the settings button.
 		gameObject.SetActive(false);

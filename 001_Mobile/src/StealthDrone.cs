@@ -31,8 +31,7 @@ public class StealthDrone : MonoBehaviour
     {
         if (!detected)
         {
-            // Compares against unboosted max health, so with enemyHealthBoost above 0 the drone
-            // counts as detected before any damage.
+            // Any damage, or the player within 3.5 units, reveals the drone.
             if (con.health < stats.health || Vector2.Distance(player.position, transform.position) < 3.5)
             {
                 detected = true;

@@ -37,7 +37,7 @@ public class AbillitiesUpgrade : MonoBehaviour
             {
                 btn.transform.GetChild(0).GetComponent<Text>().text = "Select ability";
                 btn.transform.GetChild(1).GetComponent<Image>().sprite = ownedSprite;
-                btn.onClick.AddListener(SetActivePerk);
+                btn.onClick.AddListener(SetActiveAbility);
                 btn.interactable = true;
             }
         }
@@ -81,7 +81,7 @@ public class AbillitiesUpgrade : MonoBehaviour
         // Owning an ability is stored as a key named after the ability.
         PlayerPrefs.SetInt(abillityName, 1);
         // Buying also selects the ability.
-        SetActivePerk();
+        SetActiveAbility();
         researchPoints = researchPoints - cost;
         PlayerPrefs.SetInt("researchPoints", researchPoints);
         GameObject.Find("ResearchPointsText").GetComponent<ResearchPointsDisplay>().UpdateResearchPoints();
@@ -89,7 +89,7 @@ public class AbillitiesUpgrade : MonoBehaviour
 
     }
 
-    void SetActivePerk()
+    void SetActiveAbility()
     {
         PlayerPrefs.SetString("activeAbility", abillityName);
         SetCards();

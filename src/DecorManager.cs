@@ -33,9 +33,9 @@ public class DecorManager : MonoBehaviour {
 				// cycling gradient. Shorter values are read as one hex colour.
 				if(ugColour.Length > 8){
 					isRbg = true;
-					string[] x = ugColour.Split('-');
-					for (int i=0;i<x.Length;i++) {
-						ugGrad.Add(x[i]);
+					string[] colours = ugColour.Split('-');
+					for (int i=0;i<colours.Length;i++) {
+						ugGrad.Add(colours[i]);
 					}
 					RBGGrad();
 				} else {

@@ -159,13 +159,13 @@ public class EnemyMovement : MonoBehaviour
 
     }
 
-    void lookAtTarget(Vector2 target, float ts)
+    void lookAtTarget(Vector2 target, float turnSpeed)
     {
         Vector2 LookDir = target - transform.position.ToVector2();
         // Adds 180 degrees because sprites face along -right, the direction the circle casts use.
         float angle = (Mathf.Atan2(LookDir.y, LookDir.x) * Mathf.Rad2Deg) + 180f;
 
-        transform.rotation = Quaternion.Slerp(transform.rotation, Quaternion.Euler(0f, 0f, angle), ts * Time.deltaTime);
+        transform.rotation = Quaternion.Slerp(transform.rotation, Quaternion.Euler(0f, 0f, angle), turnSpeed * Time.deltaTime);
     }
 
     void LookAtPlayer()

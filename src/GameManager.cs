@@ -66,7 +66,7 @@ public class GameManager : MonoBehaviour {
 
     private int maxSpawns = 1;
     private float distanceToNextSwap = 2500f;
-    private int got = 0;
+    private int gameOverCount = 0;
 
     private void Awake() {
         Physics2D.IgnoreLayerCollision(8, 11, true);
@@ -541,7 +541,7 @@ public class GameManager : MonoBehaviour {
     }
 
     public void SetGameOver(bool val) {
-        got++;
+        gameOverCount++;
         PlayerPrefs.SetInt("statsTotalKills", PlayerPrefs.GetInt("statsTotalKills") + enemiesKilled); // total enemies
         PlayerPrefs.SetInt("statsTotalTimeAlive", PlayerPrefs.GetInt("statsTotalTimeAlive") + Mathf.RoundToInt(gameTimer)); // total time alive
         PlayerPrefs.SetInt("statsTotalDistance", PlayerPrefs.GetInt("statsTotalDistance") + Mathf.RoundToInt(distanceTraveled));

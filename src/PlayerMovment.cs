@@ -41,13 +41,13 @@ public class PlayerMovment : MonoBehaviour {
         float moveHorizontal = moveJoystick.Horizontal();
         float moveVertical = moveJoystick.Vertical();
         float rotHorizontal = rotJoystick.Horizontal();
-        float rotVertica= rotJoystick.Vertical();
+        float rotVertical= rotJoystick.Vertical();
 
         if (rotJoystick.isDragging)
         {
             // Aims at the point opposite the stick direction; 95 is passed through to LookAt2D
             // unchanged.
-            LookAt2D.LookAt(transform, transform.position.ToVector2() - new Vector2(rotHorizontal, rotVertica), 95);
+            LookAt2D.LookAt(transform, transform.position.ToVector2() - new Vector2(rotHorizontal, rotVertical), 95);
         }
    
 

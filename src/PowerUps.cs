@@ -184,9 +184,9 @@ public class PowerUps : MonoBehaviour
     {
         stats.damage = originalDamage;
     }
-    void setPowerupActive(Sprite powerupSprite, float cdt = 30)
+    void setPowerupActive(Sprite powerupSprite, float duration = 30)
     {
-        countDownTime = cdt;
+        countDownTime = duration;
         powerupActive = true;
         powerupImage.gameObject.SetActive(true);
         powerupImage.sprite = powerupSprite;

@@ -32,11 +32,11 @@ public class Projectile : MonoBehaviour
                 }
 
             }
-            float boostam = transform.parent.GetComponent<EnemyController>().GetGM().enemyAttackBoost;
-            if(boostam > 0)
+            float attackBoost = transform.parent.GetComponent<EnemyController>().GetGM().enemyAttackBoost;
+            if(attackBoost > 0)
             {
                 // The boost multiplies damage, so a value between 0 and 1 weakens shots.
-                damage = damage * boostam;
+                damage = damage * attackBoost;
             }
             
         }else if(transform.parent.GetComponent<PlayerStats>() != null)

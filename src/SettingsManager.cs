@@ -84,8 +84,8 @@ public class SettingsManager : MonoBehaviour {
 		PlayerPrefs.SetFloat("musicVol", value);
 	}
 
-	void SetQualityLevel(int l){
-		QualitySettings.SetQualityLevel(l);
-		PlayerPrefs.SetInt("quality", l);
+	void SetQualityLevel(int level){
+		QualitySettings.SetQualityLevel(level);
+		PlayerPrefs.SetInt("quality", level);
 	}
 }

@@ -23,9 +23,9 @@ public class SupSpawner : MonoBehaviour {
 
             // Range gives 0 to 2, so a spawn happens one time in three; the 10 second wait resets
             // either way.
-            int difficulty = Random.Range(0, 3);
+            int roll = Random.Range(0, 3);
 
-            if(difficulty == 1)
+            if(roll == 1)
             {
                 thisEnemy = Instantiate(asp.enemiesInPlay[Random.Range(0, asp.enemiesInPlay.Count)], transform.position, transform.rotation, transform.GetChild(0));
             }

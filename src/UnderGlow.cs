@@ -73,7 +73,7 @@ public class UnderGlow : MonoBehaviour {
 			{
 				btn.transform.GetChild(0).GetComponent<Text>().text = "Select Glow";
 				btn.transform.GetChild(1).GetComponent<Image>().sprite = ownedSprite;
-				btn.onClick.AddListener(SetActivePerk);
+				btn.onClick.AddListener(SetActiveGlow);
 				btn.interactable = true;
 			}
 		}
@@ -116,7 +116,7 @@ public class UnderGlow : MonoBehaviour {
 			return;
 		}
 
-		SetActivePerk();
+		SetActiveGlow();
 
 		//Buy the upgrade
 		currentPoints -= cost;
@@ -128,7 +128,7 @@ public class UnderGlow : MonoBehaviour {
 	}
 
 	//Set the active upgrade
-	void SetActivePerk()
+	void SetActiveGlow()
 	{
 		PlayerPrefs.SetString("underGlow", color);
 		SetCards();

@@ -60,7 +60,7 @@ public class BenchmarkManager : MonoBehaviour
 			fpsCounter.gameObject.SetActive ( true ) ;
 			time += Time.deltaTime ;
 			int seconds = Mathf.RoundToInt(time);
-			timeEclapsed.text = RuntimeServices.op_Addition("Time : ", (object)seconds);
+			timeEclapsed.text = RuntimeServices.op_Addition("Time : ", seconds);
 			// Sampling starts after half a second, matching FPSCounter's 0.5 s refresh, so the
 			// first reading is not its initial 0.
 			if ( time > .5f )
@@ -97,7 +97,7 @@ public class BenchmarkManager : MonoBehaviour
 			highFPS = fps ;
 		}
 		// Integer division shows whole numbers; for example, 1190 / 20 gives 59.
-		avgFPS.text = RuntimeServices.op_Addition("AVG  : ", (object)(totalFPS / totalFPSAdds));
+		avgFPS.text = RuntimeServices.op_Addition("AVG  : ", totalFPS / totalFPSAdds);
 	}
 	
 	public virtual void EndBenchMark()
@@ -107,12 +107,12 @@ public class BenchmarkManager : MonoBehaviour
 		fpsCounter.enabled = false ;
 		Player.SetActive ( false ) ;
 		
-		finalAVGText.text = RuntimeServices.op_Addition(":  ", (object)(totalFPS / totalFPSAdds));
-		finalHighText.text = RuntimeServices.op_Addition(":  ", (object)Mathf.RoundToInt(highFPS));
-		finalLowText.text = RuntimeServices.op_Addition(":  ", (object)Mathf.RoundToInt(lowFPS));
-		finalTimeText.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(":  ", (object)Mathf.RoundToInt(time)), "s");
-		currentQuality.text = RuntimeServices.op_Addition(":  ", (object)GetQualityString());
-		res.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(":  ", (object)Screen.currentResolution.width), " x "), (object)Screen.currentResolution.height);
+		finalAVGText.text = RuntimeServices.op_Addition(":  ", totalFPS / totalFPSAdds);
+		finalHighText.text = RuntimeServices.op_Addition(":  ", Mathf.RoundToInt(highFPS));
+		finalLowText.text = RuntimeServices.op_Addition(":  ", Mathf.RoundToInt(lowFPS));
+		finalTimeText.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(":  ", Mathf.RoundToInt(time)), "s");
+		currentQuality.text = RuntimeServices.op_Addition(":  ", GetQualityString());
+		res.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(":  ", Screen.currentResolution.width), " x "), Screen.currentResolution.height);
 	}
 	
 	public virtual string GetQualityString()

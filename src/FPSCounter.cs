@@ -34,10 +34,10 @@ public class FPSCounter : MonoBehaviour
 		else
 		{
 			// For example, 30 frames in 0.5 s gives 60.
-			lastFramerate = (float)frameCounter / timeCounter ;
+			lastFramerate = frameCounter / timeCounter ;
 			frameCounter = 0;
 			timeCounter = 0.0f ;
 		}
-		((Text)transform.gameObject.GetComponent(typeof(Text))).text = RuntimeServices.op_Addition("FPS: ", (object)Mathf.RoundToInt(lastFramerate));
+		((Text)transform.gameObject.GetComponent(typeof(Text))).text = RuntimeServices.op_Addition("FPS: ", Mathf.RoundToInt(lastFramerate));
 	}
 }

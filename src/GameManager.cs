@@ -439,7 +439,7 @@ public class GameManager : MonoBehaviour {
     }
 
     void AddDistanceToScore() {
-        int distanceAdd = (int)(Mathf.RoundToInt(distanceTraveled) / 2);
+        int distanceAdd = Mathf.RoundToInt(distanceTraveled) / 2;
         gameOverTempScore.text = "Distance +" + distanceAdd;
         StartCoroutine(AddPointsToScore(distanceAdd, "HideTempScoreText"));
     }

@@ -63,7 +63,7 @@ public class PlayerController : MonoBehaviour
         {
             // Each deployTime level cuts 8 seconds off the 120 second cooldown, so level 5 gives
             // 80; level 15 or more makes it zero or negative.
-            deployableDelay -= (int)PlayerPrefs.GetInt("deployTime") * 8;
+            deployableDelay -= PlayerPrefs.GetInt("deployTime") * 8;
         }
         // The perk button starts disabled at scene start, so the first use waits a full cooldown.
         if (PlayerPrefs.HasKey("activeAbility"))

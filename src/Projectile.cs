@@ -83,7 +83,7 @@ public class Projectile : MonoBehaviour
 
     void OnCollisionEnter2D(Collision2D other)
     {
-       GameObject hit = Instantiate(hitParticle, other.contacts[0].point, transform.rotation) as GameObject;
+       GameObject hit = Instantiate(hitParticle, other.contacts[0].point, transform.rotation);
 
 
         // The hit effect always spawns, and turns red only for strong player shots.

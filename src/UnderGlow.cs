@@ -35,7 +35,7 @@ public class UnderGlow : MonoBehaviour {
 		{
 			// For example, an opaque white swatch gives "FFFFFFFF", so ownership is stored as
 			// "underGlowFFFFFFFF".
-			color = ((Color32)transform.GetChild(0).GetComponent<Image>().color).colorToHex().ToString();
+			color = ((Color32)transform.GetChild(0).GetComponent<Image>().color).colorToHex();
 		}
 
 		btn = transform.GetChild(transform.childCount - 1).GetComponent<Button>();

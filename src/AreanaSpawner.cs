@@ -138,7 +138,7 @@ public class AreanaSpawner : MonoBehaviour {
 
             // The enemy is parented to its spawn point, which is what lets GetSpawnIndex see that
             // the point is taken.
-            Transform thisEnemy = Instantiate(enemiesInPlay[Random.Range(0, enemiesInPlay.Count)], spawnPointParent.transform.GetChild(spawnPointIndex).position, Quaternion.identity, spawnPointParent.transform.GetChild(spawnPointIndex));
+            Instantiate(enemiesInPlay[Random.Range(0, enemiesInPlay.Count)], spawnPointParent.transform.GetChild(spawnPointIndex).position, Quaternion.identity, spawnPointParent.transform.GetChild(spawnPointIndex));
         }
     }
 }

@@ -24,8 +24,7 @@ public class MainMenuScripts : MonoBehaviour {
 		if (lastLogIn >= allowedNewLogIn) {
 			GetComponent<AdReward> ().ResponseNotif ("Daily streaks", "Welcome back!\n\n100 credits have been added to your funds.\nLog in again tomorrow for more free credits!");
 
-			System.DateTime temp = lastLogIn.AddDays (1);
-			PlayerPrefs.SetString ("lastDate", temp.ToString ());
+			PlayerPrefs.SetString ("lastDate", lastLogIn.AddDays (1).ToString ());
 
 
 

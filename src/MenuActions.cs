@@ -136,8 +136,6 @@ public class MenuActions : MonoBehaviour {
 		bool adRequested = false;
 		while (! ao.isDone)
 		{
-			// percentage calculation
-			float progress = Mathf.Clamp01 (ao.progress / 0.9f);
 			if (ao.progress >= 0.9f) { // finished loading
 				if (showAd) { // if ad avail
 					if (!adRequested) Advertisement.Show ("video", new ShowOptions () {

@@ -129,8 +129,7 @@ public class PlayerController : MonoBehaviour
     {
         // Gives a 0..1 fraction for the slider; health below zero gives a negative value, which
         // the slider clamps.
-        float percenHelath = health / startHealth;
-        healthSlider.value = percenHelath;
+        healthSlider.value = health / startHealth;
     }
     void DeployDeployable()
     {

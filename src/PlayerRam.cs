@@ -12,7 +12,7 @@ public class PlayerRam : MonoBehaviour {
         if(collision.gameObject.tag == "Enemy")
         {
             collision.gameObject.GetComponent<EnemyController>().TakeDamage(20);
-            GameObject obj = Instantiate(hitParts, collision.contacts[0].point, Quaternion.identity);
+            Instantiate(hitParts, collision.contacts[0].point, Quaternion.identity);
             // Sound plays only when "sfx" is exactly 1.
             if (PlayerPrefs.GetInt("sfx") == 1)
             {

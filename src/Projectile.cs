@@ -57,10 +57,9 @@ public class Projectile : MonoBehaviour
             
             if(PlayerPrefs.HasKey("laserDamage") &&  PlayerPrefs.GetInt("laserDamage") > 1)
             {
-                int multi = PlayerPrefs.GetInt("laserDamage") * 5;
                 // Level 4 adds 20 flat damage after the color check, so this bonus never turns a
                 // shot red.
-                damage += multi;
+                damage += PlayerPrefs.GetInt("laserDamage") * 5;
             }
 
         }

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.SceneManagement;
 
 public class TitleTheme : MonoBehaviour {
 
@@ -12,7 +11,6 @@ public class TitleTheme : MonoBehaviour {
 		aud = GetComponent<AudioSource>();
 		aud.clip = tiltle;
 		aud.Play();
-		string name = SceneManager.GetActiveScene().name;
 		DontDestroyOnLoad(this.gameObject);
 		// Keeps one persistent music object across scenes. A copy created by a later scene load
 		// destroys itself.

@@ -69,7 +69,7 @@ public class DeathWall : MonoBehaviour
                 {
                     // With the secondWind perk the wall is sent back to the origin before the
                     // damage is applied.
-                    transform.position = new Vector2(0, 0);
+                    transform.position = Vector2.zero;
                 }
             }
 

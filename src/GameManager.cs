@@ -121,7 +121,7 @@ public class GameManager : MonoBehaviour {
     }
 
     void EndlessUpdate() {
-        distanceTraveled = Vector2.Distance(player.position.ToVector2(), new Vector2(0, 0));
+        distanceTraveled = Vector2.Distance(player.position.ToVector2(), Vector2.zero);
         
         int rounded = Mathf.RoundToInt(distanceTraveled);
 
@@ -263,7 +263,7 @@ public class GameManager : MonoBehaviour {
 
         if (Mathf.Floor(gameTimer) == 30 && !hasSpawnedWall) {
             if(player.position.x != 0) {
-                Vector3 dir = new Vector3(0, 0, 0) - player.position;
+                Vector3 dir = Vector3.zero - player.position;
                 travelDir = (dir / dir.magnitude).x;
             }
 

@@ -373,7 +373,7 @@ public class PlayerController : MonoBehaviour
         GetComponent<PlayerAttack>().enabled = false;
         GetComponent<LookAtCursor>().enabled = false;
         GetComponent<CircleCollider2D>().enabled = false;
-        GetComponent<Rigidbody2D>().velocity = new Vector2(0.0f, 0.0f);
+        GetComponent<Rigidbody2D>().velocity = Vector2.zero;
 
         // The saved skin index must be within the deadSkins array.
         GetComponent<SpriteRenderer>().sprite = GetComponent<SkinManager>().deadSkins[PlayerPrefs.GetInt("playerSkin")];

@@ -167,7 +167,7 @@ public class EnemyController : MonoBehaviour
     public void Die(bool grantPoints = true, bool playEffects = true)
     {
         var sound = sounds[1];
-        float vol = 2.5f;
+        float pitch = 2.5f;
 
         // Callers must not call Die twice, since each call decrements enemyCount and increments
         // enemiesKilled.
@@ -215,7 +215,7 @@ public class EnemyController : MonoBehaviour
             sound = sounds[2];
             GetComponent<Animator>().Stop();
             transform.GetChild(0).gameObject.SetActive(false);
-            vol = 2f;
+            pitch = 2f;
         }
         if (stats.type == "Security")
         {
@@ -241,7 +241,7 @@ public class EnemyController : MonoBehaviour
 
         if (playEffects)
         {
-            PlayAudio(sound, 0.7f, vol);
+            PlayAudio(sound, 0.7f, pitch);
 
             Instantiate(deathParticles, transform.position, transform.rotation, transform);
 

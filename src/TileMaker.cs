@@ -230,82 +230,82 @@ public class TileMaker : MonoBehaviour {
     GameObject GetRandomTile() {
         // Returns a prefab, not an instance. factoryOffice draws from officeTilesTwo after its
         // transition. A level's list must not be empty, or indexing it throws.
-        GameObject a = tilesList[Random.Range(0, tilesList.Length)]; // default
+        GameObject tile = tilesList[Random.Range(0, tilesList.Length)]; // default
         switch (gm.levelProgress) {
             case "hard" : // hard tiles
                 if (!hasMadeHardTransition) {
-                    a = hardTransitionTile;
+                    tile = hardTransitionTile;
                 } else {
-                    a = hardTilesList[Random.Range(0, hardTilesList.Length)];
+                    tile = hardTilesList[Random.Range(0, hardTilesList.Length)];
                 }
                 break;
             case "warehouse" : // warehouse tiles
                 if (!hasMadeWarehouseTransition) {
-                    a = warehouseTransitionTile;
+                    tile = warehouseTransitionTile;
                 } else {
-                    a = warehouseTilesList[Random.Range(0, warehouseTilesList.Length)];
+                    tile = warehouseTilesList[Random.Range(0, warehouseTilesList.Length)];
                 }
                 break;
             case "lab" : // lab tiles
                 if (!hasMadeLabTransition) {
-                    a = LabTransitionTile;
+                    tile = LabTransitionTile;
                 } else {
-                    a = LabTilesList[Random.Range(0, LabTilesList.Length)];
+                    tile = LabTilesList[Random.Range(0, LabTilesList.Length)];
                 }
                 break;
             case "prehard" : // prehard tiles
                 if (!hasMadeprehardTransition) {
-                    a = prehardTransitionTile;
+                    tile = prehardTransitionTile;
                 } else {
-                    a = prehardTilesList[Random.Range(0, prehardTilesList.Length)];
+                    tile = prehardTilesList[Random.Range(0, prehardTilesList.Length)];
                 }
                 break;
             case "executive" : // executive level tiles
                 if (!hasMadeExecutiveTransition) {
-                    a = executiveTransitionTile;
+                    tile = executiveTransitionTile;
                 } else {
-                    a = executiveTilesList[Random.Range(0, executiveTilesList.Length)];
+                    tile = executiveTilesList[Random.Range(0, executiveTilesList.Length)];
                 }
                 break;
             case "newOffice" : // small potteral, pre executive
                 if (!hasMadeNewOfficeTransition) {
-                    a = officeTransitionTile;
+                    tile = officeTransitionTile;
                 } else {
-                    a = officeTilesTwo[Random.Range(0, officeTilesTwo.Length)];
+                    tile = officeTilesTwo[Random.Range(0, officeTilesTwo.Length)];
                 }
                 break;
             case "factory" : // factory level tiles
                 if (!hasMadeFactoryTransition) {
-                    a = factoryTransitionTile;
+                    tile = factoryTransitionTile;
                 } else {
-                    a = factoryTilesList[Random.Range(0, factoryTilesList.Length)];
+                    tile = factoryTilesList[Random.Range(0, factoryTilesList.Length)];
                 }
                 break;
             case "factoryOffice" : // factory office level tiles
                 if (!hasMadeFactoryNOTransition) {
-                    a = factoryNOTransitionTile;
+                    tile = factoryNOTransitionTile;
                 } else {
-                    a = officeTilesTwo[Random.Range(0, officeTilesTwo.Length)];
+                    tile = officeTilesTwo[Random.Range(0, officeTilesTwo.Length)];
                 }
                 break;
             case "garbage" : // garbage tiles
                 if (!hasMadeGarbageTransition) {
-                    a = garbageTransitionTile;
+                    tile = garbageTransitionTile;
                 } else {
-                    a = garbageTileList[Random.Range(0, garbageTileList.Length)];
+                    tile = garbageTileList[Random.Range(0, garbageTileList.Length)];
                 }
                 break;
             case "controlRoom" : // control room tiles
                 if (!hasMadeControlRoomTransition) {
-                    a = controlRoomTransitionTile;
+                    tile = controlRoomTransitionTile;
                 } else {
-                    a = controlRoomTileList[Random.Range(0, controlRoomTileList.Length)];
+                    tile = controlRoomTileList[Random.Range(0, controlRoomTileList.Length)];
                 }
                 break;
             default :
-                a = tilesList[Random.Range(0, tilesList.Length)];
+                tile = tilesList[Random.Range(0, tilesList.Length)];
                 break;
         }
-        return a;
+        return tile;
     }
 }
